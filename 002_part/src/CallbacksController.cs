@@ -52,10 +52,10 @@ public class CallbacksController : MonoBehaviour
             PlayerPrefs.SetInt(gameEnum.LevelsUnlocked, 10);
             // When the level menu is not loaded, only the saved value and the AdManager flag
             // change.
-            if (LevelSelection.mee)
+            if (selectlevel._instance)
             {
-                LevelSelection.mee.LevelLockCheck();
-                LevelSelection.mee.UnlockAllLevelsBtn.SetActive(false);
+                selectlevel._instance.checklocks();
+                selectlevel._instance.UnlockAllLEvelsBtn.SetActive(false);
             }
             AdManager.LevelsUnlocked = 1;
         }
@@ -64,12 +64,13 @@ public class CallbacksController : MonoBehaviour
             Debug.Log("Purchase Success product ID=" + productID);
             //Unlock All Vehicles
             PlayerPrefs.SetString(gameEnum.vehicleBought, "11111");
+            selectedBikeData.UnlockAllTrucks();
             // When the car menu is not loaded, only the saved string and the AdManager flag
             // change.
-            if (CarSelection_New._instance)
+            if (selectedBikeData._instance)
             {
-                CarSelection_New._instance.unlockAllCarsBtn.SetActive(false);
-                CarSelection_New._instance.CheckCarPurchase();
+                selectedBikeData._instance.UnlockAllTrucksBtn.SetActive(false);
+                selectedBikeData._instance.checkBikesLockStatus();
             }
             AdManager.UpgradeUnlocked = 1;
         }
@@ -77,19 +78,20 @@ public class CallbacksController : MonoBehaviour
         {
             Debug.Log("Purchase Success product ID=" + productID);
             //Unlock All Levels
-            if (LevelSelection.mee)
+            if (selectlevel._instance)
             {
-                LevelSelection.mee.UnlockAllLevelsBtn.SetActive(false);
-                LevelSelection.mee.LevelLockCheck();
+                selectlevel._instance.UnlockAllLEvelsBtn.SetActive(false);
+                selectlevel._instance.checklocks();
             }
             AdManager.LevelsUnlocked = 1;
 
             //Unlock All Vehicles
             PlayerPrefs.SetString(gameEnum.vehicleBought, "11111");
-            if (CarSelection_New._instance)
+            selectedBikeData.UnlockAllTrucks();
+            if (selectedBikeData._instance)
             {
-                CarSelection_New._instance.CheckCarPurchase();
-                CarSelection_New._instance.unlockAllCarsBtn.SetActive(false);
+                selectedBikeData._instance.checkBikesLockStatus();
+                selectedBikeData._instance.UnlockAllTrucksBtn.SetActive(false);
             }
             AdManager.UpgradeUnlocked = 1;
         }
@@ -97,10 +99,10 @@ public class CallbacksController : MonoBehaviour
         {
             Debug.Log("Purchase Success product ID=" + productID);
             //All Levels unlocked
-            if (LevelSelection.mee)
+            if (selectlevel._instance)
             {
-                LevelSelection.mee.UnlockAllLevelsBtn.SetActive(false);
-                LevelSelection.mee.LevelLockCheck();
+                selectlevel._instance.UnlockAllLEvelsBtn.SetActive(false);
+                selectlevel._instance.checklocks();
             }
             AdManager.LevelsUnlocked = 1;
         }
@@ -109,10 +111,11 @@ public class CallbacksController : MonoBehaviour
             Debug.Log("Purchase Success product ID=" + productID);
             //All Vehicles unlocked
             PlayerPrefs.SetString(gameEnum.vehicleBought, "11111");
-            if (CarSelection_New._instance)
+            selectedBikeData.UnlockAllTrucks();
+            if (selectedBikeData._instance)
             {
-                CarSelection_New._instance.unlockAllCarsBtn.SetActive(false);
-                CarSelection_New._instance.CheckCarPurchase();
+                selectedBikeData._instance.UnlockAllTrucksBtn.SetActive(false);
+                selectedBikeData._instance.checkBikesLockStatus();
             }
             AdManager.UpgradeUnlocked = 1;
         }
@@ -124,7 +127,6 @@ public class CallbacksController : MonoBehaviour
     public void AddCoins(int coins, AdManager.RewardDescType rewardDescType = AdManager.RewardDescType.WatchVideo, AdManager.RewardType rewardType = AdManager.RewardType.Coins)
     {
         Debug.Log("Coins for welcome " + coins);
-        menu.UpdateCoinsText(coins);
         // The reward is added to the stored balance, and a missing key reads as 0. For example,
         // 250 stored plus 50 coins saves 300.
         PlayerPrefs.SetInt(gameEnum.Score, PlayerPrefs.GetInt(gameEnum.Score) + coins);

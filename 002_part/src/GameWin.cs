@@ -145,8 +145,8 @@ public class gameWin : MonoBehaviour {
 		unlocklevel = nextlevel;
 		unlocklevel++;
 		
-		// Adds whatever levelscore holds when this screen starts. It is static, so it keeps the
-		// last value assigned, even from an earlier level.
+		// showRating sets levelscore and the star flags for this run before the points are added.
+		showRating();
 		PlayerPrefs.SetInt(gameEnum.Score,PlayerPrefs.GetInt(gameEnum.Score)+levelscore);
 		
 		// Only raises the unlocked count and never lowers it, so replaying an earlier level keeps

@@ -254,7 +254,7 @@ public class  Levelcomplete: MonoBehaviour {
 		// The longest tween ends at 1.0 s delay plus 1.0 s time, so the ad runs after every
 		// element has settled. The total it receives already includes this level's points.
 		yield return new WaitForSeconds(2.0f);
-		AdManager.instance.RunActions(AdManager.PageType.LC,LevelSelection.levelNumber,PlayerPrefs.GetInt(gameEnum.Score));
+		AdManager.instance.RunActions(AdManager.PageType.LC,JControlledCar.currentlevel,PlayerPrefs.GetInt(gameEnum.Score));
 	}
 	void checklogin(){
 		if (GSConfig.isSignG==true){

@@ -273,8 +273,7 @@ public class controlspage : MonoBehaviour
                 if (hit.transform.name == "BoxShop")
                 {
                     iTween.RotateTo(BoxShop.gameObject, iTween.Hash("x", 180, "time", 0.5, "delay", 0, "easetype", "easeInBack"));
-                    // The shop loads its scene immediately, so its flip is not seen.
-                    Application.LoadLevel("menu");
+                    StartCoroutine("gotoshop");
                 }
 
                 if (hit.transform.name == "BoxSettings")

@@ -59,7 +59,7 @@ public class newsmoothfollow:MonoBehaviour{
 		drivertex.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 		drivertex.gameObject.SetActive(false);
 		playerpos = GameObject.Find("Playerpos");
-		selectedtruck = CarSelection_New.selectedbike;
+		selectedtruck = selectedBikeData.selectedbike;
 		// A null selection falls back to the truck3 prefab. Any name used must match a prefab
 		// under a Resources folder, or Instantiate gets null.
 		if(selectedtruck == null) {

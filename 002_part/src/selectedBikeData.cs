@@ -34,6 +34,7 @@ public class selectedBikeData : MonoBehaviour {
     public GameObject StorePage;
     public GameObject UnlockAllTrucksBtn;
     int remainingScore;
+    GameObject truck2lock, truck3lock, truck4lock, truck5lock;
     private void Awake()
     {
         // Set in Awake so other scripts can reach this screen before Start runs.
@@ -153,10 +154,10 @@ public class selectedBikeData : MonoBehaviour {
     public void checkBikesLockStatus()
     {
 
-        GameObject truck2lock = GameObject.Find("truck2lock");
-        GameObject truck3lock = GameObject.Find("truck3lock");
-        GameObject truck4lock = GameObject.Find("truck4lock");
-        GameObject truck5lock = GameObject.Find ("truck5lock");
+        if (!truck2lock) truck2lock = GameObject.Find("truck2lock");
+        if (!truck3lock) truck3lock = GameObject.Find("truck3lock");
+        if (!truck4lock) truck4lock = GameObject.Find("truck4lock");
+        if (!truck5lock) truck5lock = GameObject.Find("truck5lock");
 
         // Each lock is sized to a fifth of the screen width wide and a tenth of the width high,
         // for example 256x128 at 1280.

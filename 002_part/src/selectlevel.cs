@@ -29,6 +29,7 @@ public class selectlevel : MonoBehaviour
 	public Color selectedOverColor;                                         // Color of the selected car
 	public GUIStyle prev,next;
 	public GameObject UnlockAllLEvelsBtn;
+	GameObject l2,l3,l4,l5,l6,l7,l8,l9,l10;
 	int[] numbers=new int[]{1000,2000,3000,4000,5000,6000,7000,8000,9000,10000,12000,15000,20000};
 	
 	private void Awake(){
@@ -85,8 +86,8 @@ public class selectlevel : MonoBehaviour
 		title.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 		iTween.MoveTo(title.gameObject,iTween.Hash("z", _titlepos.z,"x", _titlepos.x,"y", _titlepos.y, "time", 0.5, "delay",1,"easetype", "easeOutQuint"));
 		
-		// Run once per scene load: GameObject.Find skips inactive objects, so locks hidden by an
-		// earlier call would come back null.
+		// The locks are found on this first call, while all are active: GameObject.Find skips
+		// inactive objects, so later calls keep these references.
 		checklocks();
 
 		AdManager.instance.RunActions (AdManager.PageType.LvlSelection, 1, 0);
@@ -174,15 +175,15 @@ public class selectlevel : MonoBehaviour
 	public void checklocks()
 	{
 		// This function checks the available races and displays locks on the races that were not yet unlocked
-		GameObject l2=GameObject.Find("lock2");
-		GameObject l3=GameObject.Find("lock3");
-		GameObject l4=GameObject.Find("lock4");
-		GameObject l5=GameObject.Find("lock5");
-		GameObject l6=GameObject.Find("lock6");
-		GameObject l7=GameObject.Find("lock7");
-		GameObject l8=GameObject.Find("lock8");
-		GameObject l9=GameObject.Find("lock9");
-		GameObject l10=GameObject.Find("lock10");
+		if(!l2) l2=GameObject.Find("lock2");
+		if(!l3) l3=GameObject.Find("lock3");
+		if(!l4) l4=GameObject.Find("lock4");
+		if(!l5) l5=GameObject.Find("lock5");
+		if(!l6) l6=GameObject.Find("lock6");
+		if(!l7) l7=GameObject.Find("lock7");
+		if(!l8) l8=GameObject.Find("lock8");
+		if(!l9) l9=GameObject.Find("lock9");
+		if(!l10) l10=GameObject.Find("lock10");
 		if(PlayerPrefs.GetInt(gameEnum.LevelsUnlocked)>=2)
 			l2.gameObject.SetActive(false);
 		if(PlayerPrefs.GetInt(gameEnum.LevelsUnlocked)>=3)
