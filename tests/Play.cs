@@ -40,6 +40,21 @@ static class Play
     public static void Frames(int count) => SceneHost.Frames(count);
     public static Vector2 At(string name) => SceneHost.ScreenPointOf(name) ?? throw new System.ArgumentException(name);
     public static void Tap(string name) => HostInput.Tap(At(name));
+    public static void Hold(string name, int frames) => HostInput.Hold(At(name), frames);
+    public static void Drag(string name, Vector2 to, int frames = 20) => HostInput.Drag(At(name), to, frames);
+
+    // A level as the level selection and truck screens leave it, with the loads dragged onto the truck
+    // and the Start button tapped.
+    public static void StartLevel(int level, string truck = "truck1", string prefs = null)
+    {
+        selectedBikeData.selectedbike = truck;
+        Launch(prefs);
+        Load("level" + level);
+        for (int cube = 1; cube <= System.Math.Min(level, 3); cube++) Drag("Cube" + cube, At("truck"));
+        Frames(2);
+        HostInput.Tap(new Vector2(Screen.width / 2 + Screen.width / 16, Screen.height - Screen.height / 5 - Screen.height / 16));
+    }
+
     public static void Seconds(float seconds) => SceneHost.Frames((int)(seconds * 60));
     public static bool Logged(string text) => Log.Exists(l => l.Contains(text));
 }

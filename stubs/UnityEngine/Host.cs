@@ -129,9 +129,10 @@ namespace UnityEngine.SceneManagement
 
         static void RunStarts()
         {
+            bool Due(MonoBehaviour s) => s.awoken && !s.started && s.enabled && !s.destroyed && s.gameObject.activeInHierarchy;
             List<MonoBehaviour> due;
-            while ((due = Scripts().Where(s => s.awoken && !s.started && s.enabled && s.gameObject.activeInHierarchy).ToList()).Count > 0)
-                foreach (var s in due.Where(s => !s.destroyed)) { s.started = true; Send(s, "Start"); }
+            while ((due = Scripts().Where(Due).ToList()).Count > 0)
+                foreach (var s in due.Where(Due)) { s.started = true; Send(s, "Start"); }
         }
 
         static void Each(string message)
