@@ -79,7 +79,7 @@ static void Call(string target, int number)
 
 static void Show()
 {
-    Console.WriteLine("  scene " + Application.loadedLevelName);
+    Console.WriteLine($"  scene {Application.loadedLevelName}, time scale {Time.timeScale}, volume {AudioListener.volume}");
     foreach (var g in UnityEngine.Object.FindObjectsOfType<GUITexture>())
         Console.WriteLine($"  texture {g.name} {g.GetScreenRect()} {(g.texture ? g.texture.name : "none")}");
     foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>()) Console.WriteLine($"  text {t.name} \"{t.text}\"");
