@@ -343,10 +343,9 @@ public class gameWin : MonoBehaviour {
 
 			print ("time"+_totalSecs);
 
-			// A time of exactly 30 or 120 matches no branch and leaves the star flags and
-			// levelscore as they were. Math.Abs makes a negative time rate the same as a positive
-			// one.
-			if(_totalSecs > 30 && _totalSecs < 120)
+			// 30 and 120 themselves rate as two stars. Math.Abs makes a negative time rate the same
+			// as a positive one.
+			if(_totalSecs >= 30 && _totalSecs <= 120)
 			{	
 				
 				draw2Stars =true;

@@ -294,12 +294,12 @@ public class  Levelcomplete: MonoBehaviour {
 		print("On ShowRating Fun");
 
 		// The absolute value is used, so a negative time is rated as its positive. Under 30 s
-		// gives Gold (500+500), between 30 and 120 s gives Silver (200+200), and over 120 s gives
+		// gives Gold (500+500), 30 to 120 s gives Silver (200+200), and over 120 s gives
 		// Bronze (100+100). A 45 s run adds 400 to the total.
 		_totalSecs = Mathf.Abs (JControlledCar.timeseconds);
 		print ("time"+_totalSecs);
 		
-		if (_totalSecs > 30 && _totalSecs<120){
+		if (_totalSecs >= 30 && _totalSecs<=120){
 			draw2Stars = true;
 			levelscore = 200;
 			timebonus = 200;
