@@ -93,7 +93,7 @@ namespace UnityEngine
             foreach (var box in Boxes())
             {
                 float d = Intersect(ray, box);
-                if (d <= maxDistance && (!hit.collider || d < hit.distance)) hit = new RaycastHit { collider = box, distance = d };
+                if (!float.IsPositiveInfinity(d) && d <= maxDistance && (!hit.collider || d < hit.distance)) hit = new RaycastHit { collider = box, distance = d };
             }
             return hit.collider;
         }
