@@ -65,7 +65,7 @@ public class CallbacksController : MonoBehaviour
             //Unlock All Vehicles
             PlayerPrefs.SetString(gameEnum.vehicleBought, "11111");
             selectedBikeData.UnlockAllTrucks();
-            // When the car menu is not loaded, only the saved string and the AdManager flag
+            // When the car menu is not loaded, only the saved strings and the AdManager flag
             // change.
             if (selectedBikeData._instance)
             {
