@@ -75,7 +75,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
