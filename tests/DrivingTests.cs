@@ -9,7 +9,6 @@ public class DrivingTests
 {
     static JControlledCar Car => UnityEngine.Object.FindObjectsOfType<JControlledCar>()[0];
     static bool Drawn(string name) => SceneHost.GuiLog.Any(l => l.EndsWith(" " + name));
-    static bool Shows(string name) => GameObject.Find(name) != null;
 
     static void Swipe(string name, float dy)
     {
@@ -33,7 +32,7 @@ public class DrivingTests
         {
             Play.Launch();
             Play.Load("level" + level);
-            Assert.False(Shows("accelerator"));
+            Assert.False(Play.Shown("accelerator"));
             for (int cube = 1; cube < level; cube++)
             {
                 Play.Drag("Cube" + cube, Play.At("truck"));
@@ -59,7 +58,7 @@ public class DrivingTests
             // The Start button's centre.
             HostInput.Tap(new Vector2(Screen.width / 2 + Screen.width / 16, Screen.height - Screen.height / 5 - Screen.height / 16));
             Assert.True(JControlledCar.started);
-            Assert.True(Shows("accelerator") && Shows("pause") && Drawn("camsymbol"));
+            Assert.True(Play.Shown("accelerator") && Play.Shown("pause") && Drawn("camsymbol"));
             Assert.False(Car.GetComponent<Rigidbody>().isKinematic);
         }
     }
@@ -77,7 +76,7 @@ public class DrivingTests
             Assert.True(cube == GameObject.Find("Cube1").transform.position);
             Drive("accelerator", () => moveCarNow.startnow4);
             Assert.True(moveCarNow.startnow2 && moveCarNow.startnow3);
-            Assert.False(Shows("trigger1") || Shows("trigger4"));
+            Assert.False(Play.Shown("trigger1") || Play.Shown("trigger4"));
             Drive("accelerator", () => Application.loadedLevelName != "level" + level);
             Assert.Equal(scene, Application.loadedLevelName);
             Assert.DoesNotContain(Play.Log, l => l.StartsWith("[error]"));
@@ -148,7 +147,7 @@ public class DrivingTests
             HostInput.Tap(button);
             Play.Frames(2);
             Assert.Equal(view, JControlledCar.camview);
-            Assert.Equal(view == 2, Shows("driver"));
+            Assert.Equal(view == 2, Play.Shown("driver"));
             Assert.Equal(view == 2, Camera.main.transform.position == GameObject.Find("Driverposition").transform.position);
         }
     }
@@ -184,7 +183,7 @@ public class DrivingTests
             Assert.False(Camera.main.GetComponent<newsmoothfollow>().enabled);
             Assert.Null(GameObject.Find("wheelFL").transform.parent);
             Assert.NotNull(GameObject.Find("truck").transform.parent);
-            Assert.True(Shows("blastsound") && !Shows("accelerator"));
+            Assert.True(Play.Shown("blastsound") && !Play.Shown("accelerator"));
             Assert.Equal(mine, JControlledCar.landmite);
             if (mine)
             {
@@ -212,7 +211,7 @@ public class DrivingTests
             Play.Tap("close");
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(muted ? 0f : 1f, AudioListener.volume);
-            Assert.False(Shows("pausescreen"));
+            Assert.False(Play.Shown("pausescreen"));
         }
         mute.mute1 = false;
 

@@ -57,4 +57,7 @@ static class Play
 
     public static void Seconds(float seconds) => SceneHost.Frames((int)(seconds * 60));
     public static bool Logged(string text) => Log.Exists(l => l.Contains(text));
+    public static int Count(string text) => Log.FindAll(l => l.Contains(text)).Count;
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+    public static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 }

@@ -24,15 +24,13 @@ public class ResultsTests
         Play.Seconds(wait);
     }
 
-    static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
-    static int Count(string line) => Play.Log.FindAll(l => l.StartsWith(line)).Count;
 
     [Fact]
     public void LevelCompleteAfterLevel3In45sShowsSilverAndNextKeepsLevel4()
     {
         Finish("levelcomplete", 3, 45, score: 1000);
         Assert.Equal(new[] { "Silver", "200", "200", "1400" },
-            new[] { Text("MedalNameText"), Text("LevelScoreText"), Text("TimeBonusText"), Text("TotalScoreText") });
+            new[] { Play.Text("MedalNameText"), Play.Text("LevelScoreText"), Play.Text("TimeBonusText"), Play.Text("TotalScoreText") });
         Assert.Equal(1400, PlayerPrefs.GetInt("Score"));
         Assert.Equal(4, PlayerPrefs.GetInt("LevelsUnlocked"));
         Play.Tap("nextlevel");
@@ -60,7 +58,7 @@ public class ResultsTests
         Assert.Equal(11, PlayerPrefs.GetInt("LevelsUnlocked"));
         Play.Tap("completetext");
         Play.Tap("completetext");
-        Assert.Equal(1, Count(Store));
+        Assert.Equal(1, Play.Count(Store));
         Assert.Equal("Gamewin", Application.loadedLevelName);
     }
 
@@ -76,7 +74,7 @@ public class ResultsTests
         {
             Finish("levelcomplete", 2, seconds, score: 50, wait: 1.6f);
             Assert.Equal((seconds, medal, $"{points}", $"{points}", $"{50 + 2 * points}"),
-                (seconds, Text("MedalNameText"), Text("LevelScoreText"), Text("TimeBonusText"), Text("TotalScoreText")));
+                (seconds, Play.Text("MedalNameText"), Play.Text("LevelScoreText"), Play.Text("TimeBonusText"), Play.Text("TotalScoreText")));
             foreach (var m in new[] { "Gold", "Silver", "Bronze" })
                 Assert.Equal(m == medal ? 0.6f : 2f, GameObject.Find("medal" + m.ToLower()).transform.position.x, 3);
             Finish("Gamewin", 10, seconds, score: 50, wait: 1.6f);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class SelectionTests
 {
-    static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
-    static bool Shown(string name) => GameObject.Find(name) != null;
     static void NoErrors() => Assert.DoesNotContain(Play.Log, l => l.StartsWith("[error]"));
 
     static void TruckScreen(int levelsUnlocked, int score = 0)
@@ -38,13 +36,13 @@ public class SelectionTests
     {
         TruckScreen(1, 750);
         selectlevel.kklevelname = "level2";
-        Assert.Equal("750", Text("TotalCoinsText"));
+        Assert.Equal("750", Play.Text("TotalCoinsText"));
         Play.Tap("truck1");
         Assert.Equal("truck1", selectedBikeData.selectedbike);
         Assert.Equal("Loading", Application.loadedLevelName);
         Play.Seconds(1.5f);
         Assert.Equal("level2", Application.loadedLevelName);
-        Assert.True(Shown("truck1(Clone)"));
+        Assert.True(Play.Shown("truck1(Clone)"));
         NoErrors();
     }
 
@@ -56,7 +54,7 @@ public class SelectionTests
             Play.Launch();
             PlayerPrefs.SetInt("LevelsUnlocked", unlocked);
             Play.Load("levelselectionpage");
-            for (int level = 2; level <= 10; level++) Assert.Equal(level > unlocked, Shown("lock" + level));
+            for (int level = 2; level <= 10; level++) Assert.Equal(level > unlocked, Play.Shown("lock" + level));
             for (int level = unlocked + 1; level <= 10; level++)
             {
                 Play.Tap("level" + level);
@@ -90,7 +88,7 @@ public class SelectionTests
                 if (key != null)
                 {
                     Assert.Equal(open ? "true" : "false", PlayerPrefs.GetString(key));
-                    Assert.Equal(!open, Shown("truck" + truck + "lock"));
+                    Assert.Equal(!open, Play.Shown("truck" + truck + "lock"));
                 }
                 Play.Tap("truck" + truck);
                 Assert.Equal(open ? "Loading" : "TruckSelection", Application.loadedLevelName);
@@ -107,20 +105,20 @@ public class SelectionTests
         Play.Tap("nxt");
         Assert.Equal(1, SelectCar.clickCount);
         GameObject.Find("TruckSelection").GetComponent<SelectCar>().ShowBuybtns();
-        Assert.Equal("2000", Text("TruckPriceText"));
-        Assert.True(Shown("LockImg2") && Shown("BuyBtn"));
+        Assert.Equal("2000", Play.Text("TruckPriceText"));
+        Assert.True(Play.Shown("LockImg2") && Play.Shown("BuyBtn"));
 
         Play.Tap("BuyBtn");
         Assert.Equal(1999, PlayerPrefs.GetInt("Score"));
         Assert.Equal("false", PlayerPrefs.GetString("bike1data"));
-        Assert.True(Shown("truck2lock"));
+        Assert.True(Play.Shown("truck2lock"));
 
         PlayerPrefs.SetInt("Score", 2000);
         Play.Tap("BuyBtn");
         Assert.Equal(0, PlayerPrefs.GetInt("Score"));
-        Assert.Equal("0", Text("TotalCoinsText"));
+        Assert.Equal("0", Play.Text("TotalCoinsText"));
         Assert.Equal("true", PlayerPrefs.GetString("bike1data"));
-        Assert.False(Shown("truck2lock") || Shown("LockImg2") || Shown("BuyBtn"));
+        Assert.False(Play.Shown("truck2lock") || Play.Shown("LockImg2") || Play.Shown("BuyBtn"));
         Assert.Equal("TruckSelection", Application.loadedLevelName);
         NoErrors();
     }
@@ -130,11 +128,11 @@ public class SelectionTests
     {
         TruckScreen(1);
         Play.Tap("StoreBtn");
-        Assert.True(Shown("TruckStore"));
-        Assert.False(Shown("UnlockAllTrucksBtn"));
+        Assert.True(Play.Shown("TruckStore"));
+        Assert.False(Play.Shown("UnlockAllTrucksBtn"));
         Play.Tap("StoreBackBtn");
-        Assert.False(Shown("TruckStore"));
-        Assert.True(Shown("UnlockAllTrucksBtn"));
+        Assert.False(Play.Shown("TruckStore"));
+        Assert.True(Play.Shown("UnlockAllTrucksBtn"));
         Assert.Equal("TruckSelection", Application.loadedLevelName);
     }
 
@@ -147,13 +145,13 @@ public class SelectionTests
         Assert.True(Play.Logged("[billing] unlock_all_levels: not paid"));
         Assert.Equal("levelselectionpage", Application.loadedLevelName);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsUnlocked"));
-        Assert.True(Shown("lock2"));
+        Assert.True(Play.Shown("lock2"));
 
         Play.Load("TruckSelection");
         Play.Tap("UnlockAllTrucksBtn");
         Assert.True(Play.Logged("[billing] unlock_all_trucks: not paid"));
         foreach (var key in new[] { "bike1data", "bike2data", "bike3data", "bike4data" }) Assert.Equal("false", PlayerPrefs.GetString(key));
-        Assert.True(Shown("truck2lock") && Shown("truck5lock"));
+        Assert.True(Play.Shown("truck2lock") && Play.Shown("truck5lock"));
         NoErrors();
     }
 }

@@ -11,7 +11,6 @@ public class ServicesTests
 {
     const string AdMobShown = "[admob] interstitial shown", ChartboostShown = "[chartboost] interstitial shown";
 
-    static int Count(string text) => Play.Log.Count(l => l.Contains(text));
 
     // The ad counters and flags as a new run has them.
     static void FreshAds(int menuVisits = 0)
@@ -47,8 +46,8 @@ public class ServicesTests
         Assert.Equal("Menu", Application.loadedLevelName);
         var actions = Play.Log.Where(l => l.StartsWith("unity Run Action")).Select(l => l.Split('*').Last());
         Assert.Equal(new[] { "admob", "chartboost" }, actions);
-        Assert.Equal(1, Count(AdMobShown));
-        Assert.Equal(0, Count(ChartboostShown));
+        Assert.Equal(1, Play.Count(AdMobShown));
+        Assert.Equal(0, Play.Count(ChartboostShown));
     }
 
     [Fact]
@@ -57,17 +56,17 @@ public class ServicesTests
         FreshAds();
         Play.Launch();
         LevelFailPage();
-        Assert.Equal(0, Count(AdMobShown) + Count(ChartboostShown));
+        Assert.Equal(0, Play.Count(AdMobShown) + Play.Count(ChartboostShown));
         Play.Seconds(LoadXML.AdmobTimer);
         LevelFailPage();
-        Assert.Equal(1, Count(AdMobShown));
+        Assert.Equal(1, Play.Count(AdMobShown));
         foreach (var (count, shown) in new[] { (LoadXML.AdmobMaxReq, AdMobShown), (LoadXML.AdmobMaxReq + 1, ChartboostShown) })
         {
             gameConfigs.adMobsCount = count;
             Play.Seconds(LoadXML.AdmobTimer + 1);
             LevelFailPage();
-            Assert.Equal(1, Count(AdMobShown) + Count(ChartboostShown));
-            Assert.Equal(1, Count(shown));
+            Assert.Equal(1, Play.Count(AdMobShown) + Play.Count(ChartboostShown));
+            Assert.Equal(1, Play.Count(shown));
         }
     }
 
@@ -93,9 +92,9 @@ public class ServicesTests
         FreshAds();
         Play.Launch();
         Play.Load("Menu");
-        Assert.Equal(0, Count(ChartboostShown));
+        Assert.Equal(0, Play.Count(ChartboostShown));
         Play.Load("Menu");
-        Assert.Equal(1, Count(ChartboostShown));
+        Assert.Equal(1, Play.Count(ChartboostShown));
     }
 
     [Fact]
@@ -107,11 +106,11 @@ public class ServicesTests
         Play.Log.Clear();
         AdMobAndroidManager.raiseInterstitialDismissingScreen();
         Play.Seconds(9.8f);
-        Assert.Equal(0, Count("[admob] interstitial requested"));
+        Assert.Equal(0, Play.Count("[admob] interstitial requested"));
         Play.Seconds(0.4f);
-        Assert.Equal(1, Count("[admob] interstitial requested"));
+        Assert.Equal(1, Play.Count("[admob] interstitial requested"));
         Play.Seconds(20);
-        Assert.Equal(1, Count("[admob] interstitial requested"));
+        Assert.Equal(1, Play.Count("[admob] interstitial requested"));
     }
 
     [Fact]
@@ -204,10 +203,10 @@ public class ServicesTests
         Play.Launch();
         AdManager.instance.FacebookShare(0);
         AdManager.instance.FacebookShare(0);
-        Assert.Equal(1, Count("[facebook] post asked"));
+        Assert.Equal(1, Play.Count("[facebook] post asked"));
         gameConfigs.resetAll();
         AdManager.instance.FacebookShare(0);
-        Assert.Equal(2, Count("[facebook] post asked"));
+        Assert.Equal(2, Play.Count("[facebook] post asked"));
     }
 
     [Fact]
