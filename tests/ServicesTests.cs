@@ -246,11 +246,11 @@ public class ServicesTests
                     Check(PlayerPrefs.GetString(key) == (trucks ? "true" : "false"), key);
                 if (screen == "levelselectionpage")
                 {
-                    Check(GameObject.Find("lock10") == null == (product == 1), "lock10");
-                    Check(GameObject.Find("UnlockAllLevelsBtn") == null == levels, "UnlockAllLevelsBtn");
+                    Check(Play.Shown("lock10") != (product == 1), "lock10");
+                    Check(Play.Shown("UnlockAllLevelsBtn") != levels, "UnlockAllLevelsBtn");
                 }
                 if (screen == "TruckSelection")
-                    foreach (var name in new[] { "truck5lock", "UnlockAllTrucksBtn" }) Check(GameObject.Find(name) == null == trucks, name);
+                    foreach (var name in new[] { "truck5lock", "UnlockAllTrucksBtn" }) Check(Play.Shown(name) != trucks, name);
                 Check(!Play.Logged("[error]"), "error logged");
             }
         Assert.True(wrong.Count == 0, string.Join("; ", wrong));
