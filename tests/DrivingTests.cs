@@ -84,9 +84,12 @@ public class DrivingTests
     }
 
     [Fact]
-    public void TheWheelSteersTheFrontWheelsWhileHeld()
+    public void TheWheelSteersTheFrontWheelsWhileHeldAndTurnsTheMovingTruck()
     {
         Play.StartLevel(2);
+        Drive("accelerator", () => false, 40);
+        var body = Car.GetComponent<Rigidbody>();
+        var way = body.velocity;
         var at = Play.At("steering");
         HostInput.Press(at);
         Play.Frames(1);
@@ -94,6 +97,9 @@ public class DrivingTests
         Play.Frames(1);
         Assert.Equal(50, steerworking.wheelAngle, 2);
         Assert.Equal(-15, Car.wheels[0].col.steerAngle, 2);
+        Play.Frames(10);
+        // Turned to the right of the way it went.
+        Assert.True(Vector3.Dot(body.velocity, Vector3.Cross(Vector3.up, way)) > 0);
         HostInput.Release();
         Play.Frames(2);
         Assert.Equal(0, steerworking.wheelAngle);
@@ -173,10 +179,16 @@ public class DrivingTests
         foreach (bool mine in new[] { true, false })
         {
             Play.StartLevel(2);
-            // The mine is behind the truck: reverse into it.
+            // The mine is behind the truck: reverse into it. The obstacle is ahead, left of the road: steer into it.
             if (mine) Swipe("gearset", -40);
-            else GameObject.Find("obstacle").transform.position = new Vector3(0, 1, -20);
+            else
+            {
+                Drive("accelerator", () => false, 40);
+                var at = Play.At("steering");
+                HostInput.Drag(at, new Vector2(at.x - 128, at.y), 20);
+            }
             Drive("accelerator", () => Drag2.truckblast);
+            var where = Car.transform.position;
             float blast = Time.time;
             Play.Frames(2);
             Assert.Equal(0.5f, Time.timeScale);
@@ -191,6 +203,13 @@ public class DrivingTests
                 Assert.Equal("levelfail", Application.loadedLevelName);
                 Assert.InRange(Time.time - blast, 2.9f, 3.2f);
                 Assert.Equal(1f, Time.timeScale);
+            }
+            else
+            {
+                // It stays where it hit, and the level goes on.
+                Play.Frames(300);
+                Assert.Equal("level2", Application.loadedLevelName);
+                Assert.True(where == Car.transform.position);
             }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: plain physics. Bodies move by their velocity, changed by the forces added
-// and damped by drag; kinematic bodies stay. Colliders are boxes; there is no gravity response or contact
-// solving. Enter messages go out once, when two colliders start to overlap.
+// and damped by drag; kinematic bodies stay. Steered wheels turn their body. Colliders are boxes; there is
+// no gravity response or contact solving. Enter messages go out once, when two colliders start to overlap,
+// and a body that runs into a solid collider stops there.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -129,6 +130,7 @@ namespace UnityEngine
                 if (!body.isKinematic)
                 {
                     body.velocity = (body.velocity + body.force / body.mass * dt) * Math.Max(0, 1 - body.drag * dt);
+                    Steer(body, dt);
                     body.transform.position += body.velocity * dt;
                 }
                 body.force = Vector3.zero;
@@ -148,9 +150,33 @@ namespace UnityEngine
                     if (touching.Contains((a, b))) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     Tell(a, b, trigger); Tell(b, a, trigger);
+                    if (trigger) continue;
+                    if (ra && !ra.isKinematic) ra.velocity = Vector3.zero;
+                    if (rb && !rb.isKinematic) rb.velocity = Vector3.zero;
                 }
             touching = now;
         }
+
+        // A body whose steered wheels are turned turns about its up axis by speed * tan(steer angle) / wheelbase,
+        // the wheelbase taken along its forward from the other wheels to the steered ones, the same way going
+        // forward or in reverse. Its velocity turns with it: the wheels don't slide sideways.
+        static void Steer(Rigidbody body, float dt)
+        {
+            var wheels = body.GetComponentsInChildren<WheelCollider>().Where(w => w.enabled && w.attachedRigidbody == body).ToList();
+            var steered = wheels.Where(w => w.steerAngle != 0).ToList();
+            var others = wheels.Except(steered).ToList();
+            if (steered.Count == 0 || others.Count == 0) return;
+            var forward = body.transform.forward;
+            float wheelbase = Vector3.Dot(Mean(steered) - Mean(others), forward);
+            if (Math.Abs(wheelbase) < 1e-3f) return;
+            float speed = Math.Abs(Vector3.Dot(body.velocity, forward));
+            float angle = speed * (float)Math.Tan(steered.Average(w => w.steerAngle) * Math.PI / 180) / wheelbase * dt * 180 / (float)Math.PI;
+            var turn = Quaternion.Euler(0, angle, 0);
+            body.transform.rotation = turn * body.transform.rotation;
+            body.velocity = turn * body.velocity;
+        }
+
+        static Vector3 Mean(List<WheelCollider> wheels) => wheels.Aggregate(Vector3.zero, (sum, w) => sum + w.transform.position) / wheels.Count;
 
         // Sends the Enter message to the scripts of the collider's object and of its body's object.
         static void Tell(Collider self, Collider other, bool trigger)
