@@ -2,10 +2,12 @@
 // standard input (see README.md), printing the game's log. The saves are kept in GAME_PREFS, else in
 // the user's local application data.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Kogarasi.WebView;
+using Prime31;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -55,6 +57,10 @@ static void Run(string[] w)
             var view = UnityEngine.Object.FindObjectsOfType<WebViewBehavior>().FirstOrDefault(v => v.visibility) ?? throw new ArgumentException("no web view shown");
             view.LoadURL(w[1]);
             break;
+        case "answer":
+            Answer(w[1]);
+            SceneHost.Frame();
+            break;
         case "show": Show(); break;
         case "prefs": foreach (var p in SceneHost.Prefs) Console.WriteLine("  " + p); break;
         default: throw new ArgumentException("unknown command " + w[0]);
@@ -75,6 +81,27 @@ static void Call(string target, int number)
         return;
     }
     throw new ArgumentException("no handler " + target);
+}
+
+// A service's answer, as the service gives it.
+static void Answer(string answer)
+{
+    switch (answer)
+    {
+        case "login": FacebookManager.raiseSessionOpened(); break;
+        case "permission": FacebookManager.raiseReauthorizationSucceeded(); break;
+        case "shared": FacebookManager.raiseShareDialogSucceeded(new Dictionary<string, object>()); break;
+        case "sharefailed": FacebookManager.raiseShareDialogFailed(new P31Error { message = "share failed" }); break;
+        case "adclosed": AdMobAndroidManager.raiseInterstitialDismissingScreen(); break;
+        case "adfailed": AdMobAndroidManager.raiseFailedToReceiveAd("no ad"); break;
+        case "cached": ChartboostAndroidManager.raiseDidCacheInterstitial("splash-screen"); break;
+        case "finished": ChartboostAndroidManager.raiseDidFinishInterstitial("splash-screen"); break;
+        case "rate": RateMeListener.raiseRateClicked(); break;
+        case "remind": RateMeListener.raiseRemindMeClicked(); break;
+        case "rewarded": CallbacksController.instance.VideoRewardCallback(true); break;
+        case "notrewarded": CallbacksController.instance.VideoRewardCallback(false); break;
+        default: throw new ArgumentException("unknown answer " + answer);
+    }
 }
 
 static void Show()

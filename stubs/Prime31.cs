@@ -1,6 +1,6 @@
 // Stand-ins for the Facebook, AdMob and Chartboost plug-ins (ad and sign-in services). They log what they
-// are asked, never sign in or show a real ad, and expose their events: a test raises them to play the
-// service's answer.
+// are asked, never sign in or show a real ad, and expose their events: a test or the example raises them
+// to play the service's answer.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

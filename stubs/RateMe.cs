@@ -1,5 +1,5 @@
 // Stand-in for the native rate prompt plug-in: it logs the prompt. Its two events are raised by a test
-// to play the player's answer.
+// or the example to play the player's answer.
 using System;
 using UnityEngine;
 

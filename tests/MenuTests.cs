@@ -174,17 +174,19 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheStoreHidesTheOffersAlreadyOwned()
+    public void TheStoreHidesTheOffersBoughtOnAnEarlierLaunch()
     {
-        foreach (var (noAds, levels, trucks, shown) in new[] { ("true", 0, 0, "0111"), ("false", 1, 0, "0011"), ("false", 0, 1, "0101"), ("false", 1, 1, "0000") })
+        // remove_ads, all_levels, all_trucks, unlock_everything
+        foreach (var (product, shown) in new[] { (0, "0111"), (4, "0011"), (5, "0101"), (3, "0000") })
         {
-            Play.Launch();
-            PlayerPrefs.SetString("NoAds", noAds);
-            AdManager.LevelsUnlocked = levels;
-            AdManager.UpgradeUnlocked = trucks;
+            string saves = System.IO.Path.GetTempFileName();
+            Play.Launch(saves);
+            InAppController.instance.CompletePurchase(InAppController.instance.NonConsumableProducts[product]);
+            // A new run of the program.
+            AdManager.LevelsUnlocked = AdManager.UpgradeUnlocked = 0;
+            Play.Launch(saves);
             Play.Load("Store");
             Assert.Equal(shown, string.Concat(Offers.Select(o => GameObject.Find(o) ? "1" : "0")));
         }
-        AdManager.LevelsUnlocked = AdManager.UpgradeUnlocked = 0;
     }
 }

@@ -238,15 +238,14 @@ public class ServicesTests
                 bool noAds = product == 0, levels = product is 1 or 3 or 4, trucks = product is 2 or 3 or 5;
                 void Check(bool ok, string what) { if (!ok) wrong.Add(product + " on " + screen + ": " + what); }
                 Check(PlayerPrefs.GetString("NoAds") == (noAds ? "true" : "false"), "NoAds");
-                // Only the levels product saves the count; the other two set the flag alone.
-                Check(PlayerPrefs.GetInt("LevelsUnlocked") == (product == 1 ? 10 : 1), "LevelsUnlocked");
+                Check(PlayerPrefs.GetInt("LevelsUnlocked") == (levels ? 10 : 1), "LevelsUnlocked");
                 Check(AdManager.LevelsUnlocked == (levels ? 1 : 0), "AdManager.LevelsUnlocked");
                 Check(AdManager.UpgradeUnlocked == (trucks ? 1 : 0), "AdManager.UpgradeUnlocked");
                 foreach (var key in new[] { "bike1data", "bike2data", "bike3data", "bike4data" })
                     Check(PlayerPrefs.GetString(key) == (trucks ? "true" : "false"), key);
                 if (screen == "levelselectionpage")
                 {
-                    Check(Play.Shown("lock10") != (product == 1), "lock10");
+                    Check(Play.Shown("lock10") != levels, "lock10");
                     Check(Play.Shown("UnlockAllLevelsBtn") != levels, "UnlockAllLevelsBtn");
                 }
                 if (screen == "TruckSelection")

@@ -11,7 +11,7 @@ public class AdManager : MonoBehaviour
     public enum RewardDescType { WatchVideo }
 
     public static AdManager instance;
-    // 1 once all levels, or all trucks, are bought.
+    // 1 once all levels, or all trucks, are bought; each launch starts from the saves.
     public static int LevelsUnlocked;
     public static int UpgradeUnlocked;
     public RewardType VideoRewardType;
@@ -20,6 +20,8 @@ public class AdManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        LevelsUnlocked = PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) >= 10 ? 1 : 0;
+        UpgradeUnlocked = PlayerPrefs.GetString(gameEnum.vehicleBought) == "11111" ? 1 : 0;
     }
 
     /// <summary>

@@ -78,6 +78,7 @@ public class CallbacksController : MonoBehaviour
         {
             Debug.Log("Purchase Success product ID=" + productID);
             //Unlock All Levels
+            PlayerPrefs.SetInt(gameEnum.LevelsUnlocked, 10);
             if (selectlevel._instance)
             {
                 selectlevel._instance.UnlockAllLEvelsBtn.SetActive(false);
@@ -99,6 +100,7 @@ public class CallbacksController : MonoBehaviour
         {
             Debug.Log("Purchase Success product ID=" + productID);
             //All Levels unlocked
+            PlayerPrefs.SetInt(gameEnum.LevelsUnlocked, 10);
             if (selectlevel._instance)
             {
                 selectlevel._instance.UnlockAllLEvelsBtn.SetActive(false);

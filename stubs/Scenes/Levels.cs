@@ -86,8 +86,9 @@ public static partial class Scenes
         var screen = new GameObject("levelcomplete").AddComponent<Levelcomplete>();
         screen.GsignedIn = Art("GsignedIn");
         Gui("BG", 0, 0, 1280, 720);
-        foreach (var name in new[] { "levelcompleteboard", "nextlevel", "home", "mgames", "retry", "fb", "innerbox", "lBorad", "google", "Achievements", "medalbronze", "medalsilver", "medalgold" })
+        foreach (var name in new[] { "levelcompleteboard", "nextlevel", "home", "mgames", "retry", "innerbox", "lBorad", "google", "Achievements", "medalbronze", "medalsilver", "medalgold" })
             Gui(name, 0.5f, -1);
+        Wire(Gui("fb", 0.5f, -1), screen.FbSHareClicked);
         screen.whatsapp = Gui("whatsapp", -1, 0.4f).GetComponent<GUITexture>();
         screen.MedalNameText = Label("MedalNameText");
         screen.LevelScoreText = Label("LevelScoreText");
