@@ -184,8 +184,7 @@ public class DrivingTests
             else
             {
                 Drive("accelerator", () => false, 40);
-                var at = Play.At("steering");
-                HostInput.Drag(at, new Vector2(at.x - 128, at.y), 20);
+                Play.Drag("steering", Play.At("steering") - new Vector2(128, 0));
             }
             Drive("accelerator", () => Drag2.truckblast);
             var where = Car.transform.position;
