@@ -16,7 +16,7 @@ public static partial class Scenes
             string truck = "truck" + i;
             SceneHost.RegisterPrefab(truck, () => Truck(truck));
         }
-        SceneHost.RegisterPrefab("PromoSet", () => Wire(Gui("PromoSet", 0.3f, 0.3f, 512, 256), gameConfigs.promoUs));
+        SceneHost.RegisterPrefab("PromoSet", () => Wire(Gui("PromoSet", 0.3f, 0.5f, 512, 256), gameConfigs.promoUs));
         SceneHost.Register("splash", Splash);
         SceneHost.Register("Menu", Menu);
         SceneHost.Register("controlspage", ControlsPage);
