@@ -120,6 +120,11 @@ public class SelectionTests
         Assert.Equal("true", PlayerPrefs.GetString("bike1data"));
         Assert.False(Play.Shown("truck2lock") || Play.Shown("LockImg2") || Play.Shown("BuyBtn"));
         Assert.Equal("TruckSelection", Application.loadedLevelName);
+
+        // With the row moved off x 0, Next steps up to the last truck, index 4, and no further.
+        GameObject.Find("Bikes").transform.position = new Vector3(-1, 0, 0);
+        for (int i = 0; i < 5; i++) Play.Tap("nxt");
+        Assert.Equal(4, SelectCar.clickCount);
         NoErrors();
     }
 

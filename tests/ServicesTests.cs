@@ -249,7 +249,13 @@ public class ServicesTests
                     Check(Play.Shown("UnlockAllLevelsBtn") != levels, "UnlockAllLevelsBtn");
                 }
                 if (screen == "TruckSelection")
+                {
                     foreach (var name in new[] { "truck5lock", "UnlockAllTrucksBtn" }) Check(Play.Shown(name) != trucks, name);
+                    // A bought truck is picked whatever the levels: truck2 needs more than 2, truck5 more than 7.
+                    string pick = product % 2 == 0 ? "truck2" : "truck5";
+                    Play.Tap(pick);
+                    Check((Application.loadedLevelName == "Loading") == (trucks || levels), pick + " picked");
+                }
                 Check(!Play.Logged("[error]"), "error logged");
             }
         Assert.True(wrong.Count == 0, string.Join("; ", wrong));

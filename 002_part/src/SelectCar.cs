@@ -137,7 +137,7 @@ public class SelectCar : MonoBehaviour
 				
 				
 				
-				if(hit.transform.name=="nxt"&&(clickCount<5)){
+				if(hit.transform.name=="nxt"&&(clickCount<4)){
 					Debug.Log("Next btn clicked");
 					clickCount++;
 					// When the vehicle row sits at x 0, the first Next press always selects index

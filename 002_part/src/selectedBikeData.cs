@@ -89,7 +89,8 @@ public class selectedBikeData : MonoBehaviour {
 
             ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // The ray reaches only 20 units from the main camera. truck1 can always be picked, and
-            // the others need LevelsUnlocked above their thresholds: 2, 3, 5 and 7.
+            // the others need LevelsUnlocked above their thresholds (2, 3, 5 and 7) or their unlock
+            // flag, set by a purchase.
             if (Physics.Raycast(ray, out hit, 20))
             {
 
@@ -100,22 +101,22 @@ public class selectedBikeData : MonoBehaviour {
                     selectedbike = "truck1";
                     goToOtherLevel();
                 }
-                if (hit.transform.name == "truck2" && PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 2) 
+                if (hit.transform.name == "truck2" && (PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 2 || PlayerPrefs.GetString(gameEnum.Truck2UnLocked) == "true")) 
                 {
                     selectedbike = "truck2";
                     goToOtherLevel();
                 }
-                if (hit.transform.name == "truck3" && PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 3)
+                if (hit.transform.name == "truck3" && (PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 3 || PlayerPrefs.GetString(gameEnum.Truck3UnLocked) == "true"))
                 {
                     selectedbike = "truck3";
                     goToOtherLevel();
                 }
-                if (hit.transform.name == "truck4" && PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 5)
+                if (hit.transform.name == "truck4" && (PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 5 || PlayerPrefs.GetString(gameEnum.Truck4UnLocked) == "true"))
                 {
                     selectedbike = "truck4";
                     goToOtherLevel();
                 }
-                if (hit.transform.name == "truck5" && PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 7)
+                if (hit.transform.name == "truck5" && (PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) > 7 || PlayerPrefs.GetString(gameEnum.Truck5UnLocked) == "true"))
                 {
                     selectedbike = "truck5";
                     goToOtherLevel();
