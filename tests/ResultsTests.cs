@@ -60,6 +60,9 @@ public class ResultsTests
         Play.Tap("completetext");
         Assert.Equal(1, Play.Count(Store));
         Assert.Equal("Gamewin", Application.loadedLevelName);
+        Play.Tap("nextlevel");
+        Play.Frames(2);
+        Assert.Equal("levelselectionpage", Application.loadedLevelName);
     }
 
     [Fact]

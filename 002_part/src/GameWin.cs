@@ -400,6 +400,11 @@ public class gameWin : MonoBehaviour {
 								Loading.levelName ="Level"+JControlledCar.currentlevel;
 							       Application.LoadLevel("Loading");							      
 						        }
+						        // next button handling: level 10 is the last, so it opens level selection.//
+						        if(next.GetScreenRect().Contains(position))
+						        {
+							       Application.LoadLevel("levelselectionpage");
+						        }
 						        // more games button handling...........................................//
 						        if(mgames.GetScreenRect().Contains(position))
 						        {
