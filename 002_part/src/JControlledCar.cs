@@ -289,7 +289,8 @@ public class JControlledCar : JCar
         
             if (Input.GetKeyDown(KeyCode.R))
             {
-                isreverse = !isreverse; 
+                // Kept in the gear state that sets isreverse each frame, so the toggle lasts.
+                changetexture.swipegear = isreverse = !isreverse; 
             
             }
             movevalue = -5f;

@@ -27,6 +27,7 @@ public class Landmite : MonoBehaviour {
             blastEffect.gameObject.SetActive(true);
             blastEffect.GetComponent<ParticleSystem>().Play();
             blastEffect.transform.position = transform.position;
+            Drag2.truckblast = true;
             StartCoroutine(delay());
         }
     }
