@@ -112,16 +112,16 @@ public class player : MonoBehaviour
 		// Lowers the centre of mass by 1.5 units from its current value so the tall body is less
 		// prone to roll.
 		GetComponent<Rigidbody>().centerOfMass += new Vector3(0,-1.5f,0);
+        // The front wheel stiffness is read once, before any slip is set, and is what ReverseSlip
+        // restores when the truck is not rolling backwards.
+        myForwardFriction = frontleft.forwardFriction.stiffness;
+        mySidewayFriction = frontleft.sidewaysFriction.stiffness;
 	}
     void FixedUpdate()
     {
 
         slipForwardFriction = 0.050f;
         slipSidewayFriction = 0.022f;
-        // The front wheel stiffness is read each step and is what ReverseSlip restores when the
-        // truck is not rolling backwards.
-        myForwardFriction = frontleft.forwardFriction.stiffness;
-        mySidewayFriction = frontleft.sidewaysFriction.stiffness;
         isaccelarate = multitouch.accelG;
         isbrake = multitouch.deAccelG;
         steeringangle = steerworking.wheelAngle;
@@ -155,8 +155,8 @@ public class player : MonoBehaviour
             else
             {
                 accel = 0.25f;
-                frontleft.motorTorque = accel;
-                frontright.motorTorque = accel;
+                frontleft.motorTorque = engtorque / gearratio[currentgear] * accel;
+                frontright.motorTorque = engtorque / gearratio[currentgear] * accel;
                 rearleft.motorTorque = engtorque / gearratio[currentgear] * accel / 2;
                 rearright.motorTorque = engtorque / gearratio[currentgear] * accel / 2;
             }
@@ -166,15 +166,20 @@ public class player : MonoBehaviour
 		{
             float speed = accel;
             accel -= (speed/10);                                                                                                                                                                           
+            frontleft.motorTorque = engtorque / gearratio[currentgear] * accel;
+            frontright.motorTorque = engtorque / gearratio[currentgear] * accel;
+            rearleft.motorTorque = engtorque / gearratio[currentgear] * accel / 2;
+            rearright.motorTorque = engtorque / gearratio[currentgear] * accel / 2;
 		}
 		
 		else if(isbrake == false && isaccelarate == false) 
 		{
 			GetComponent<Rigidbody>().velocity= Vector3.zero;
 		}
-       // The axis range of -1 to 1 gives a steer angle of ±30 degrees.
-       frontleft.steerAngle = 30 * Input.GetAxis("Horizontal");
-       frontright.steerAngle = 30 * Input.GetAxis("Horizontal");
+       // The axis range of -1 to 1, and the touch wheel's -100 to 100, give a steer angle of ±30
+       // degrees.
+       frontleft.steerAngle = 30 * (Input.GetAxis("Horizontal") + steeringangle / 100);
+       frontright.steerAngle = 30 * (Input.GetAxis("Horizontal") + steeringangle / 100);
 
 
 	   // Looked up every step. The scene must contain Driverpositionnew, or the next line throws.
@@ -203,11 +208,21 @@ public class player : MonoBehaviour
            }
        }
 
+       // Uses 6 in place of 2π to turn wheel rpm into a road speed: metres per minute times 60,
+       // divided by 1000. A radius of 0.5 at 100 rpm gives 18. The value is negative when the
+       // wheel spins backwards.
+       currentspeed = 6 * frontleft.radius * frontleft.rpm * 60 / 1000;
+       ReverseSlip();
+	}
+
+    // Taps are read each frame, since a frame may run no physics step or several.
+    void Update()
+    {
        if(Input.GetMouseButtonDown(0))
        {
            MovementControl(Input.mousePosition);
        }
-	}
+    }
 
 
     /// <summary>
@@ -288,14 +303,6 @@ public class player : MonoBehaviour
 
         }
        
-        // Uses 6 in place of 2π to turn wheel rpm into a road speed: metres per minute times 60,
-        // divided by 1000. A radius of 0.5 at 100 rpm gives 18. The value is negative when the
-        // wheel spins backwards.
-        currentspeed = 6 * frontleft.radius * frontleft.rpm * 60 / 1000;
-        ReverseSlip();
-
-
-
     }
 
 
@@ -360,17 +367,22 @@ public class player : MonoBehaviour
 		float normalSidewayFriction = currentSidewayFriction;
 		float normalForwardFriction = currentForwardFriction;
 		
-		float tempForwardFriction = frontleft.forwardFriction.stiffness;
-		float tempForwardFriction2 = frontright.forwardFriction.stiffness;
+		// The friction curves are copies, so each is changed and then assigned back to its wheel.
+		WheelFrictionCurve tempForwardFriction = frontleft.forwardFriction;
+		WheelFrictionCurve tempForwardFriction2 = frontright.forwardFriction;
 		
-		float tempSidewaysFriction = frontleft.sidewaysFriction.stiffness;
-		float tempSidewaysFriction2 = frontright.sidewaysFriction.stiffness;
+		WheelFrictionCurve tempSidewaysFriction = frontleft.sidewaysFriction;
+		WheelFrictionCurve tempSidewaysFriction2 = frontright.sidewaysFriction;
 		
-		tempForwardFriction = normalForwardFriction;
-		tempForwardFriction2 = normalForwardFriction;
-		tempSidewaysFriction2 = normalSidewayFriction;
+		tempForwardFriction.stiffness = normalForwardFriction;
+		tempForwardFriction2.stiffness = normalForwardFriction;
+		tempSidewaysFriction2.stiffness = normalSidewayFriction;
 		
-		tempSidewaysFriction = normalSidewayFriction;
+		tempSidewaysFriction.stiffness = normalSidewayFriction;
 
+		frontleft.forwardFriction = tempForwardFriction;
+		frontright.forwardFriction = tempForwardFriction2;
+		frontleft.sidewaysFriction = tempSidewaysFriction;
+		frontright.sidewaysFriction = tempSidewaysFriction2;
 	}
 }
