@@ -169,7 +169,7 @@ public class menu : MonoBehaviour
 	{
 		Debug.Log("authenticationSucceededEvent: " + param);
 		// Swaps the sign-in icon to the signed-in texture assigned in the inspector.
-		google.GetComponent<GUITexture>().texture = (Texture2D)GsignedIn;
+		google.GetComponent<GUITexture>().texture = GsignedIn;
 		checklogin();
 	}
 	

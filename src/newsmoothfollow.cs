@@ -46,7 +46,7 @@ public class newsmoothfollow:MonoBehaviour{
 	private GUIStyle myStyle = new GUIStyle();
 	void Start() {
 
-		timepatch = GameObject.Find("timerpatch").GetComponent<GUITexture>() as GUITexture;
+		timepatch = GameObject.Find("timerpatch").GetComponent<GUITexture>();
 		timepatch.gameObject.SetActive(false);
 		camviewvalue = 1;
 		// Rotation and position smoothing stay at 2 for the first two seconds, then rise to 6, so
@@ -54,7 +54,7 @@ public class newsmoothfollow:MonoBehaviour{
 		StartCoroutine(wait(2));
 		JControlledCar.started = false;
 		ResetTimer();
-		drivertex = GameObject.Find("driver").GetComponent<GUITexture>() as GUITexture;
+		drivertex = GameObject.Find("driver").GetComponent<GUITexture>();
 		// The overlay is sized to the screen once here; later resolution changes are not followed.
 		drivertex.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 		drivertex.gameObject.SetActive(false);
@@ -206,7 +206,7 @@ public class newsmoothfollow:MonoBehaviour{
 			}			
 			restSeconds = countDownSeconds - timervar;
 			 //And round it upwards
-			roundedRestSeconds = (int) Mathf.CeilToInt(restSeconds);
+			roundedRestSeconds = Mathf.CeilToInt(restSeconds);
 			text = timeconverting(roundedRestSeconds);
 			timstring = timeconverting(totalTime);
 			GUI.Label(new Rect(Screen.width/2,Screen.height/20,Screen.width/3,Screen.height/3),timstring,myStyle);

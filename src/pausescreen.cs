@@ -38,20 +38,20 @@ public class pausescreen : MonoBehaviour{
 		levelName = Application.loadedLevelName;
 		
 
-		resetBtn = GameObject.Find("retry").GetComponent<GUITexture>() as GUITexture;
+		resetBtn = GameObject.Find("retry").GetComponent<GUITexture>();
 		buttoncalculations(resetBtn.gameObject.GetComponent<GUITexture>().pixelInset.width,resetBtn.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
 		// Both offsets also come from Screen.width.
 		resetBtn.pixelInset = new Rect(Screen.width/2.25f,Screen.width/5.2f,Screen.width/ydashval,Screen.width/zval);
 		
-		mGamesBtn = GameObject.Find("mgames").GetComponent<GUITexture>() as GUITexture;
+		mGamesBtn = GameObject.Find("mgames").GetComponent<GUITexture>();
 		buttoncalculations(mGamesBtn.gameObject.GetComponent<GUITexture>().pixelInset.width,mGamesBtn.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
 		mGamesBtn.pixelInset = new Rect(Screen.width/1.6f,Screen.width/5.2f,Screen.width/ydashval,Screen.width/zval);
 		
-		homeBtn = GameObject.Find("home").GetComponent<GUITexture>() as GUITexture;
+		homeBtn = GameObject.Find("home").GetComponent<GUITexture>();
 		buttoncalculations(homeBtn.gameObject.GetComponent<GUITexture>().pixelInset.width,homeBtn.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
 		homeBtn.pixelInset = new Rect(Screen.width/4.5f,Screen.width/2.2f,Screen.width/ydashval,Screen.width/zval);
 		
-		closeBtn = GameObject.Find("close").GetComponent<GUITexture>() as GUITexture;
+		closeBtn = GameObject.Find("close").GetComponent<GUITexture>();
 		buttoncalculations(closeBtn.gameObject.GetComponent<GUITexture>().pixelInset.width,closeBtn.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
 		closeBtn.pixelInset = new Rect(Screen.width/3.4f,Screen.width/5.2f,Screen.width/ydashval,Screen.width/zval);
 	}

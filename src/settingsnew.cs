@@ -47,35 +47,35 @@ public class settingsnew : MonoBehaviour {
         zfun();
     }
 	void Start() {
-        background = GameObject.Find("BG").GetComponent<GUITexture>() as GUITexture;
+        background = GameObject.Find("BG").GetComponent<GUITexture>();
         buttoncalculations(background.gameObject.GetComponent<GUITexture>().pixelInset.width,background.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
         // A zero inset origin puts the texture's lower-left corner at its transform position.
         background.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
-        title = GameObject.Find("title").GetComponent<GUITexture>() as GUITexture;
+        title = GameObject.Find("title").GetComponent<GUITexture>();
         title.transform.position = _inittitlePos;
         buttoncalculations(title.gameObject.GetComponent<GUITexture>().pixelInset.width,title.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
         title.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
-        mute = GameObject.Find("mute").GetComponent<GUITexture>() as GUITexture;
+        mute = GameObject.Find("mute").GetComponent<GUITexture>();
         mute.transform.position = _initmutepos;
         buttoncalculations(mute.gameObject.GetComponent<GUITexture>().pixelInset.width,mute.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
         mute.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 
-        home = GameObject.Find("home").GetComponent<GUITexture>() as GUITexture;
+        home = GameObject.Find("home").GetComponent<GUITexture>();
     	home.transform.position = _inithomepos;
     	buttoncalculations(home.gameObject.GetComponent<GUITexture>().pixelInset.width,home.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
         home.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 
-        facebook = GameObject.Find("fb").GetComponent<GUITexture>() as GUITexture;
+        facebook = GameObject.Find("fb").GetComponent<GUITexture>();
     	facebook.transform.position = _initfbpos;
         buttoncalculations(facebook.gameObject.GetComponent<GUITexture>().pixelInset.width,facebook.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
         facebook.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 
-        mgames = GameObject.Find("mgames").GetComponent<GUITexture>() as GUITexture;
+        mgames = GameObject.Find("mgames").GetComponent<GUITexture>();
         mgames.transform.position = _initmgpos;
         buttoncalculations(mgames.gameObject.GetComponent<GUITexture>().pixelInset.width,mgames.gameObject.GetComponent<GUITexture>().pixelInset.height,1280f,480f);
         mgames.pixelInset = new Rect(0,0,Screen.width/ydashval,Screen.width/zval);
 
-        gplus = GameObject.Find("gplus").GetComponent<GUITexture>() as GUITexture;
+        gplus = GameObject.Find("gplus").GetComponent<GUITexture>();
         gplus.transform.position = _initgpluspos;
         // Unlike the rest, gplus is sized from fixed screen fractions, not from its texture inset.
         gplus.pixelInset = new Rect(0,0,Screen.width/13,Screen.width/14);
