@@ -58,10 +58,6 @@ public class controlspage : MonoBehaviour
     float buttonheight;
     float pageres;
     float minscreen;
-    public controlspage()
-    {
-    }
-
     void xfun(float buttonwidth, float buttonheight)
     {
 
@@ -261,9 +257,7 @@ public class controlspage : MonoBehaviour
             {
                 if (hit.transform.name == "BoxLevels")
                 {
-                    float _levelstemp = BoxLevels.transform.localPosition.z;
                     print(string.Empty + BoxLevels.transform.localPosition.z);
-                    _levelstemp = -3f;
                     print(string.Empty + BoxLevels.transform.localPosition.z);
 
                     iTween.RotateTo(BoxLevels.gameObject, iTween.Hash("x", 180, "time", 0.5, "delay", 0,"easetype","easeInBack"));

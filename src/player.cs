@@ -164,8 +164,7 @@ public class player : MonoBehaviour
 		
 		else if(isbrake == true && accel >= 0f)
 		{
-            float speed = accel;
-            accel -= (speed/10);                                                                                                                                                                           
+            accel -= (accel/10);
             frontleft.motorTorque = engtorque / gearratio[currentgear] * accel;
             frontright.motorTorque = engtorque / gearratio[currentgear] * accel;
             rearleft.motorTorque = engtorque / gearratio[currentgear] * accel / 2;
@@ -364,9 +363,6 @@ public class player : MonoBehaviour
 	
 	void SetFrontSlip(float currentForwardFriction, float currentSidewayFriction)
 	{
-		float normalSidewayFriction = currentSidewayFriction;
-		float normalForwardFriction = currentForwardFriction;
-		
 		// The friction curves are copies, so each is changed and then assigned back to its wheel.
 		WheelFrictionCurve tempForwardFriction = frontleft.forwardFriction;
 		WheelFrictionCurve tempForwardFriction2 = frontright.forwardFriction;
@@ -374,11 +370,11 @@ public class player : MonoBehaviour
 		WheelFrictionCurve tempSidewaysFriction = frontleft.sidewaysFriction;
 		WheelFrictionCurve tempSidewaysFriction2 = frontright.sidewaysFriction;
 		
-		tempForwardFriction.stiffness = normalForwardFriction;
-		tempForwardFriction2.stiffness = normalForwardFriction;
-		tempSidewaysFriction2.stiffness = normalSidewayFriction;
+		tempForwardFriction.stiffness = currentForwardFriction;
+		tempForwardFriction2.stiffness = currentForwardFriction;
+		tempSidewaysFriction2.stiffness = currentSidewayFriction;
 		
-		tempSidewaysFriction.stiffness = normalSidewayFriction;
+		tempSidewaysFriction.stiffness = currentSidewayFriction;
 
 		frontleft.forwardFriction = tempForwardFriction;
 		frontright.forwardFriction = tempForwardFriction2;
