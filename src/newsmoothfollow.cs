@@ -140,15 +140,15 @@ public class newsmoothfollow:MonoBehaviour{
 		}
 		
 		
-		var pos76 = Player1.position + relCameraPos;
-		var pos77 = Player1.position + Vector3.up * relCameraPosMag;
+		var standardPos = Player1.position + relCameraPos;
+		var abovePos = Player1.position + Vector3.up * relCameraPosMag;
 		
 		Vector3[] checkPoints = new Vector3[5];
-		checkPoints[0] = pos76;
-		checkPoints[1] = Vector3.Lerp(pos76, pos77, 0.25f);
-		checkPoints[2] = Vector3.Lerp(pos76, pos77, 0.5f);
-		checkPoints[3] = Vector3.Lerp(pos76, pos77, 0.75f);
-		checkPoints[4] = pos77;
+		checkPoints[0] = standardPos;
+		checkPoints[1] = Vector3.Lerp(standardPos, abovePos, 0.25f);
+		checkPoints[2] = Vector3.Lerp(standardPos, abovePos, 0.5f);
+		checkPoints[3] = Vector3.Lerp(standardPos, abovePos, 0.75f);
+		checkPoints[4] = abovePos;
 		// ViewingPosCheck always returns true, so the loop stops at checkPoints[0] and newPos
 		// becomes Player1.position + relCameraPos.
 		for (int i = 0; i < checkPoints.Length; i++)  {

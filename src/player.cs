@@ -192,8 +192,8 @@ public class player : MonoBehaviour
 		print ("levelname"+levelname);
 	   // The scene name must be five characters followed by digits, for example "level12" giving
 	   // 12. A shorter name or a non-numeric tail throws.
-	   string numofcharacters = levelname.Substring(5);
-       currentlevel = int.Parse(numofcharacters);
+	   string levelnumber = levelname.Substring(5);
+       currentlevel = int.Parse(levelnumber);
       
 		print ("level :: "+currentlevel);
 
