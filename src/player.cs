@@ -175,10 +175,10 @@ public class player : MonoBehaviour
 		{
 			GetComponent<Rigidbody>().velocity= Vector3.zero;
 		}
-       // The axis range of -1 to 1, and the touch wheel's -100 to 100, give a steer angle of ±30
-       // degrees.
-       frontleft.steerAngle = 30 * (Input.GetAxis("Horizontal") + steeringangle / 100);
-       frontright.steerAngle = 30 * (Input.GetAxis("Horizontal") + steeringangle / 100);
+       // The axis range of -1 to 1, and the touch wheel's -100 to 100, give a steer angle of
+       // ±steerstrength degrees.
+       frontleft.steerAngle = steerstrength * (Input.GetAxis("Horizontal") + steeringangle / 100);
+       frontright.steerAngle = steerstrength * (Input.GetAxis("Horizontal") + steeringangle / 100);
 
 
 	   // Looked up every step. The scene must contain Driverpositionnew, or the next line throws.
